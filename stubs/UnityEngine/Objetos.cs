@@ -86,7 +86,6 @@ namespace UnityEngine
         public GameObject gameObject;
         internal override bool Muerto => destruido || gameObject.destruido;
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() where T : class => gameObject.GetComponentInChildren<T>();
     }

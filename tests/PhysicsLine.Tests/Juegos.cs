@@ -170,7 +170,7 @@ public class Juegos
     {
         Assert.Contains("sound: boli", Nivel(1, Traza));
         var linea = Lineas().Single();
-        Assert.Equal("normal", linea.tag);
+        Assert.Equal("normal", linea.gameObject.tag);
         Assert.Equal(3, linea.GetComponent<LineRenderer>().numPositions);
         Assert.Equal("8m", Texto("TextoNormal"));
     }
