@@ -127,7 +127,7 @@ namespace UnityEngine
                 corrutinas.Add((dueno, rutina, rutina.Current is WaitForSeconds w ? Time.time + w.segundos : Time.time));
         }
 
-        internal static GameObject Copia(GameObject original, Transform padre, Vector3 posicion)
+        internal static GameObject Copia(GameObject original, Transform padre, Vector3? posicion = null, Quaternion? rotacion = null)
         {
             var mapa = new Dictionary<Object, Object>();
             var copia = Clona(original, padre, mapa);
@@ -137,7 +137,8 @@ namespace UnityEngine
                         foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                             f.SetValue(despues, Mapea(f.GetValue(antes), mapa));
             copia.name = original.name + "(Clone)";
-            copia.transform.localPosition = posicion;
+            if (posicion is Vector3 p) copia.transform.position = p;
+            if (rotacion is Quaternion r) copia.transform.rotation = r;
             if (copia.activeInHierarchy) Despierta(copia);
             return copia;
         }

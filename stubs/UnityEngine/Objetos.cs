@@ -19,14 +19,10 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !Nulo(o);
 
-        public static GameObject Instantiate(GameObject original) => Motor.Copia(original, null, original.transform.localPosition);
-        public static GameObject Instantiate(GameObject original, Transform parent) => Motor.Copia(original, parent, original.transform.localPosition);
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            var copia = Motor.Copia(original, parent, position - parent.position);
-            copia.transform.rotation = rotation;
-            return copia;
-        }
+        public static GameObject Instantiate(GameObject original) => Motor.Copia(original, null);
+        public static GameObject Instantiate(GameObject original, Transform parent) => Motor.Copia(original, parent);
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent) =>
+            Motor.Copia(original, parent, position, rotation);
 
         public static void Destroy(Object o) => Motor.Destruye((GameObject)o);
         public static void DontDestroyOnLoad(Object o)
